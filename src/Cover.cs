@@ -1,0 +1,84 @@
+using DarkTonic.MasterAudio;
+using ExtensityMethodLibrary;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Cover : MonoBehaviour
+{
+    public Toggle music;
+    public Toggle sound;
+    private bool isSettingOpen;
+
+    // Use this for initialization
+    private void Start()
+    {
+       var temp= Main.Sington();
+       UITween.ShowTween("Cover");
+        if (PersistentAudioSettings.MixerVolume == 0)
+        {
+            sound.isOn = false;
+        }
+        if (PersistentAudioSettings.MusicVolume == 0)
+        {
+            music.isOn = false;
+        }
+    }
+    public void OnSound(bool ison)
+    {
+        if (ison)
+        {
+            PersistentAudioSettings.MixerVolume = 1;
+        }
+        else
+        {
+            PersistentAudioSettings.MixerVolume = 0;
+        }
+    } 
+    public void OnMusic(bool ison)
+    {
+        if (ison)
+        {
+            PersistentAudioSettings.MusicVolume = 1;
+        }
+        else
+        {
+            PersistentAudioSettings.MusicVolume = 0;
+        }
+    }
+
+    public void OnSetting()
+    {
+        if (!isSettingOpen)
+        {
+            isSettingOpen = true;
+            UITween.ShowTween("Setting");
+        }
+        else
+        {
+            isSettingOpen = false;
+            UITween.HideTween("Setting");
+        }
+    }
+
+    public void OnCloseSetting()
+    {
+        UITween.HideTween("Setting");
+    }
+
+    public void OnHelp()
+    {
+        ChangeScene.StartChange("Help", 2f);
+    }
+
+    public void OnPlayer()
+    {
+        if (CtrlChoose.GetButtonType(-1) != -1)
+        {
+            Loading.LoadScene("Garage", "Loading");
+        }
+        else
+        {
+            OnHelp();
+        }
+    }
+}
