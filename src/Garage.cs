@@ -313,7 +313,7 @@ public class Garage : SDKComponent
 
     public void OnMoveBtn()
     {
-
+        flag = true;
     }
 
     public void PaintClick()
