@@ -19,7 +19,6 @@ public class LevelListMaker : MonoBehaviour
             icon.SetActive(true);
             list.Add(icon);
         }
-        template.SetActive(false);
         return list;
     }
 }
