@@ -79,9 +79,10 @@ public static class Scenes
         var pages = Add<SelectType1>(canvas, "pages");
         var centre = Child(canvas, "centreSlot");
         var side = Child(canvas, "sideSlot");
-        side.transform.localPosition = new Vector3(pages.pageSpace, 0, 0);
         var card = Add<SceneButton>(pages.gameObject, "card", b =>
         {
+            centre.transform.localPosition = new Vector3(0, b.chooseYOffset, 0);
+            side.transform.localPosition = new Vector3(pages.pageSpace, b.unChooseYOffset, 0);
             b.currentRectTrasnsform = b.GetComponent<RectTransform>();
             b.zoomInPosition = centre.GetComponent<RectTransform>();
             b.zoomOutPosition = side.GetComponent<RectTransform>();

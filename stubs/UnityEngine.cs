@@ -15,7 +15,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal bool destroyed;
+        internal bool destroyed, dying;
         public virtual string name { get; set; } = "";
 
         static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -105,7 +105,8 @@ namespace UnityEngine
 
         internal void Kill()
         {
-            if (destroyed) return;
+            if (dying) return;
+            dying = true;
             foreach (var child in transform.children.ToArray()) child.gameObject.Kill();
             foreach (var c in comps.ToArray()) c.Kill();
             destroyed = true;
@@ -176,7 +177,8 @@ namespace UnityEngine
 
         internal override void Kill()
         {
-            if (destroyed) return;
+            if (dying) return;
+            dying = true;
             if (live)
             {
                 live = false;
