@@ -87,7 +87,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)comps.FirstOrDefault(c => c is T);
-        public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().ToArray();
         IEnumerable<GameObject> Tree(bool includeInactive) =>
             includeInactive || activeInHierarchy
