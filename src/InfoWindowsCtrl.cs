@@ -43,14 +43,18 @@ public class InfoWindowsCtrl : MonoBehaviour
 
     public void OnYes()
     {
-        DestroyInfo();
-        if (target != null) target.SendMessage(yesMethod);
+        Answer(yesMethod);
     }
 
     void OnAdWatched()
     {
+        Answer(adMethod);
+    }
+
+    void Answer(string method)
+    {
         DestroyInfo();
-        if (target != null) target.SendMessage(adMethod);
+        if (target != null) target.SendMessage(method);
     }
 
     public void OnClose()

@@ -1,3 +1,4 @@
+using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 
@@ -17,30 +18,28 @@ public class UITween : MonoBehaviour
 
     public static void ShowTween(string name)
     {
-        foreach (var t in FindObjectsOfType<UITween>())
-        {
-            if (t.tweenName == name && !t.isShow) t.Play(true);
-        }
+        foreach (var t in Named(name).Where(t => !t.isShow)) t.Play(true);
     }
 
     public static void HideTween(string name)
     {
-        foreach (var t in FindObjectsOfType<UITween>())
-        {
-            if (t.tweenName == name && t.isShow) t.Play(false);
-        }
+        foreach (var t in Named(name).Where(t => t.isShow)) t.Play(false);
     }
 
     /// <summary>Puts the panels at the start of their show tween, so the next ShowTween plays again.</summary>
     public static void SetTweenShow(string name)
     {
-        foreach (var t in FindObjectsOfType<UITween>())
+        foreach (var t in Named(name))
         {
-            if (t.tweenName != name) continue;
             t.transform.DOKill();
             t.transform.localScale = Vector3.zero;
             t.isShow = false;
         }
+    }
+
+    static UITween[] Named(string name)
+    {
+        return FindObjectsOfType<UITween>().Where(t => t.tweenName == name).ToArray();
     }
 
     void Play(bool show)
