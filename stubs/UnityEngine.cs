@@ -168,7 +168,7 @@ namespace UnityEngine
                 awake = true;
                 Message.Call(this, "Awake");
             }
-            bool should = on && !destroyed && gameObject.activeInHierarchy;
+            bool should = on && gameObject.activeInHierarchy;
             if (should == live) return;
             live = should;
             Message.Call(this, should ? "OnEnable" : "OnDisable");
@@ -265,7 +265,7 @@ namespace UnityEngine
                         t.act();
                     }
                 }
-                var behaviours = GameObject.all.ToArray().SelectMany(g => g.comps.ToArray()).OfType<Behaviour>().ToArray();
+                var behaviours = GameObject.all.SelectMany(g => g.comps).OfType<Behaviour>().ToArray();
                 foreach (var b in behaviours.Where(b => b.live && !b.started))
                 {
                     b.started = true;
