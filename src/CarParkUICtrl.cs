@@ -242,7 +242,7 @@ public class CarParkUICtrl:MonoBehaviour
         ShovelObj.SetActive(false);
         OnShovelUp(false);
         OnCrankUp(false);
-        if (crankClickDown)
+        if (crankSlider.value > 0)
         {
             crankd.GetComponent<Image>().sprite = spdown;
             crankClickDown = false;
@@ -256,7 +256,7 @@ public class CarParkUICtrl:MonoBehaviour
             crankClickUp = false;
            
         }
-        if (shoverClickDown)
+        if (shovelSlider.value > 0)
         {
             shoverkd.GetComponent<Image>().sprite = spdown;
             shoverClickDown = false;
@@ -285,7 +285,7 @@ public class CarParkUICtrl:MonoBehaviour
         ShovelObj.SetActive(false);
         OnShovelUp(false);
         OnCrankUp(false);
-        if (crankClickDown)
+        if (crankSlider.value > 0)
         {
             crankd.GetComponent<Image>().sprite = spdown;
             crankClickDown = false;
@@ -299,7 +299,7 @@ public class CarParkUICtrl:MonoBehaviour
             crankClickUp = false;
 
         }
-        if (shoverClickDown)
+        if (shovelSlider.value > 0)
         {
             print("daosha");
             shoverkd.GetComponent<Image>().sprite = spdown;
@@ -412,7 +412,7 @@ public class CarParkUICtrl:MonoBehaviour
     }
     public void ToggleLoaderSliderControl(bool flag,bool ignorePreState)
     {
-        if (currentSliderControlState != flag&&!ignorePreState)
+        if (currentSliderControlState == flag&&!ignorePreState)
         {
             return;
         }

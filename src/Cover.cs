@@ -62,6 +62,7 @@ public class Cover : MonoBehaviour
 
     public void OnCloseSetting()
     {
+        isSettingOpen = false;
         UITween.HideTween("Setting");
     }
 

@@ -137,6 +137,7 @@ public class ItemBuyButton : MonoBehaviour {
         {
             color = Color.white * 0.5f;
             color.a = 1;
+            paintColor.color = color;
             paintColor.SetNativeSize();
         }
 

@@ -78,7 +78,7 @@ public class InGameTests : GameTest
     [Fact]
     public void CrankAndShovelMoveTheLoaderAndTheClearer()
     {
-        Hud.OnCrankDown();
+        Hud.OnCrankClick();
         Seconds(0.5f);
         Assert.InRange(Hud.rotations[0].percent, 1, 99);
         Seconds(1);
@@ -130,8 +130,6 @@ public class InGameTests : GameTest
         Assert.Equal(Vector3.zero, Hud.crankSliderMask.transform.localScale);
         Hud.crankSlider.value = 0;
         Hud.ToggleLoaderSliderControl(true, false);
-        Assert.Equal(Vector3.zero, Hud.crankSliderMask.transform.localScale);
-        Hud.ToggleLoaderSliderControl(true);
         Assert.Equal(Vector3.one, Hud.shovelSliderMask.transform.localScale);
         Assert.Equal(1, Hud.crankSlider.value);
     }
@@ -154,6 +152,10 @@ public class InGameTests : GameTest
         var air = One<VehicleAirCollider>();
         Assert.Equal("CarAirCollider", air.name);
         Assert.True(air.airCollideRoot.gameObject.activeSelf);
+        Input.keysDown.Add(KeyCode.V);
+        Seconds(0.6f);
+        Assert.False(car.canControl);
+        Touch(One<GoUpTriger>(), "Player");
         Input.keysDown.Add(KeyCode.V);
         Seconds(0.6f);
         Assert.True(car.canControl);
