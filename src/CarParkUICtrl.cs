@@ -318,10 +318,8 @@ public class CarParkUICtrl:MonoBehaviour
 
     public void freshCrankAndShovelDirection()
     {
-        var setting = (crankSlider.value*100);
-        var setting2 = (shovelSlider.value * 100);
-        crankSliderTargetValue = (int)setting;
-        shovelSliderTargetValue = (int)setting2;
+        crankSliderTargetValue = (int)(crankSlider.value * 100);
+        shovelSliderTargetValue = (int)(shovelSlider.value * 100);
         FreshLoaderCrankAndShovel();
         freshloaderSliderValue = true;
 
@@ -389,7 +387,7 @@ public class CarParkUICtrl:MonoBehaviour
     {
         if (controlButtons.Length == 0)
         {
-            controlButtons = controlRoots.gameObject.GetComponentsInChildren<AxisTouchButton>(true);
+            controlButtons = controlRoots.GetComponentsInChildren<AxisTouchButton>(true);
         }
         for (int i = 0; i < controlButtons.Length; i++)
         {

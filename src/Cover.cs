@@ -12,7 +12,7 @@ public class Cover : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-       var temp= Main.Sington();
+       Main.Sington();
        UITween.ShowTween("Cover");
         if (PersistentAudioSettings.MixerVolume == 0)
         {

@@ -32,7 +32,7 @@ public class LevelIcon : MonoBehaviour {
         lockimage.enabled = true;
         lockimage2.enabled = true;
         levelText.enabled = false;
-        starsimage.GetComponent<Image>().enabled = false;
+        starsimage.enabled = false;
         for (int i = 0; i < stars.Length; i++)
         {
             stars[i].gameObject.SetActive(false);
@@ -61,7 +61,7 @@ public class LevelIcon : MonoBehaviour {
         print("==============" + starCount);
         // imageStars is indexed by starCount, so it needs one sprite per count from 0 up. A 3-star
         // maximum needs 4 sprites.
-        starsimage.GetComponent<Image>().sprite = imageStars[starCount];
+        starsimage.sprite = imageStars[starCount];
     }
 
     /// <summary>

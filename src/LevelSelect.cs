@@ -22,8 +22,6 @@ public class LevelSelect : MonoBehaviour {
         List<string> keys = Main.Sington().GetKeysBySchema("LevelData");
         foreach (var key in keys)
         {
-            GDELevelDataData data;
-            Main.Sington().GetGameDate().TryGetCustom(key, out data);
             allkeys.Add(key);
         }
 

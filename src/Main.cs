@@ -72,8 +72,7 @@ public class Main : MonoBehaviour
         GDEUserDataData d;
         GetGameDate().TryGetCustom("UserData", out d);
 
-        int index = int.Parse(GetUserData().nowcar.Substring(d.nowcar.Length - 1)) - 1;
-        return index;
+        return int.Parse(GetUserData().nowcar.Substring(d.nowcar.Length - 1)) - 1;
     }
 
     // Update is called once per frame

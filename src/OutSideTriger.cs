@@ -14,7 +14,7 @@ public class OutSideTriger : MonoBehaviour {
 		{
             NotificationCenter.DefaultCenter.PostNotification(this, "OutSide");
             Debug.Log("\tNotificationCenter.DefaultCenter:OutSide");
-			Debug.Log (this.transform.name.ToString());
+			Debug.Log (this.transform.name);
 		}
 	}
 }
