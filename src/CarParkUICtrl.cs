@@ -440,13 +440,13 @@ public class CarParkUICtrl:MonoBehaviour
         }
         if (flag)
         {
-            crankSliderMask.transform.localScale = new Vector3(1, 1, 1);
-            shovelSliderMask.transform.localScale = new Vector3(1, 1, 1);
+            crankSliderMask.transform.localScale = Vector3.one;
+            shovelSliderMask.transform.localScale = Vector3.one;
         }
         if (!flag)
         {
-            crankSliderMask.transform.localScale = new Vector3(0, 0, 0);
-            shovelSliderMask.transform.localScale = new Vector3(0, 0, 0);
+            crankSliderMask.transform.localScale = Vector3.zero;
+            shovelSliderMask.transform.localScale = Vector3.zero;
         }
     }
 
