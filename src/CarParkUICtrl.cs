@@ -420,16 +420,16 @@ public class CarParkUICtrl:MonoBehaviour
         InitRotations();
         if (flag)
         {
-            var rotationAngle1=rotations[0].GetCurrentValuePercent();
-            var rotationAngle2=rotations[1].GetCurrentValuePercent();
-            crankSliderCurrentValue = rotationAngle1;
-            crankSliderTargetValue = rotationAngle1;
+            var crankPercent=rotations[0].GetCurrentValuePercent();
+            var shovelPercent=rotations[1].GetCurrentValuePercent();
+            crankSliderCurrentValue = crankPercent;
+            crankSliderTargetValue = crankPercent;
 
-            shovelSliderCurrentValue = rotationAngle2;
-            shovelSliderTargetValue = rotationAngle2;
+            shovelSliderCurrentValue = shovelPercent;
+            shovelSliderTargetValue = shovelPercent;
 
-            crankSlider.value = (rotationAngle1 / 100);
-            shovelSlider.value = (rotationAngle2 / 100);
+            crankSlider.value = (crankPercent / 100);
+            shovelSlider.value = (shovelPercent / 100);
         }
         else
         {

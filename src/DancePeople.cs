@@ -50,9 +50,9 @@ public class DancePeople : MonoBehaviour
         {
             var orignRotation = transform.rotation;
             transform.forward = (walkPoints[nowPoint].position - transform.position);
-            var tempfor=new Vector3(0,transform.eulerAngles.y,0);
+            var facingAngles=new Vector3(0,transform.eulerAngles.y,0);
             transform.rotation = orignRotation;
-            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(tempfor), 300 * Time.deltaTime);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(facingAngles), 300 * Time.deltaTime);
             transform.Translate(0, 0, 1 * Time.deltaTime);
             if (nowPoint == walkPoints.Length - 1)
             {

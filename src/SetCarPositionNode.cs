@@ -40,16 +40,16 @@ public class SetCarPositionNode : MissionNode
         // picks the target vehicle.
         if (!isLoader)
             {
-            var go = CarParkGameRule.single.userCar.transform;
-            go.position = transform.position;
-            go.eulerAngles = transform.eulerAngles;
+            var vehicle = CarParkGameRule.single.userCar.transform;
+            vehicle.position = transform.position;
+            vehicle.eulerAngles = transform.eulerAngles;
             this.MissionComplete();
         }
         else
         {
-            var go = CarParkGameRule.single.userLoader.transform;
-            go.position = transform.position;
-            go.eulerAngles = transform.eulerAngles;
+            var vehicle = CarParkGameRule.single.userLoader.transform;
+            vehicle.position = transform.position;
+            vehicle.eulerAngles = transform.eulerAngles;
             this.MissionComplete();
         }
     }
