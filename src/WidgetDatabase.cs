@@ -15,12 +15,12 @@ public class WidgetDatabase : ScriptableObject {
 			database = new List<WidgetData>();
 	}
 
-	public void Add(WidgetData npc) {
-		database.Add(npc);
+	public void Add(WidgetData widget) {
+		database.Add(widget);
 	}
 
-	public void Remove(WidgetData npc) {
-		database.Remove(npc);
+	public void Remove(WidgetData widget) {
+		database.Remove(widget);
 	}
 
 	public void RemoveAt(int index) {
@@ -31,7 +31,7 @@ public class WidgetDatabase : ScriptableObject {
 		get { return database.Count; }
 	}
 
-	public WidgetData GameUI(int index) {
+	public WidgetData GetWidget(int index) {
 		return database.ElementAt(index);
 	}
 

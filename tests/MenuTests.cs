@@ -130,6 +130,6 @@ public class MenuTests : GameTest
         db.SortAlphabeticallyAtoZ();
         Assert.Equal(new[] { 10, 2, 9 }, db.GetDatabase().ConvertAll(w => w.Id));
         db.Remove(nine);
-        Assert.Equal(2, db.GameUI(1).Id);
+        Assert.Equal(2, db.GetWidget(1).Id);
     }
 }
